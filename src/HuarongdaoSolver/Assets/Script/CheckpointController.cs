@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CheckpointController : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}
