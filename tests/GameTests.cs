@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+// The jobs through MoveController in the host's scene and frame loop; one class, so one scene at a time.
+public class GameTests
+{
+    const string Levels = "\n  0 小试牛刀\n  1 横刀立马\n  2 兵分三路";
+    const string HengDaoLiMa = "关卡:横刀立马  步数:0\n1223\n1223\n4556\n4786\n9..0";
+
+    // The typed lines played one a frame, as the host plays them; then what is on screen.
+    static string Play(Host host, params string[] lines)
+    {
+        foreach (string line in lines)
+            host.Type(line);
+        do
+            host.Frame();
+        while (host.Busy);
+        return host.Screen();
+    }
+
+    [Fact]
+    public void StartShowsTheLevelsOnTheSavedOne()
+    {
+        PlayerPrefs.SetInt("level", 2);
+        Assert.Equal("兵分三路" + Levels, Play(new Host()));
+    }
+
+    [Fact]
+    public void BeginLaysOutTheLevelAndSavesIt()
+    {
+        Assert.Equal(HengDaoLiMa, Play(new Host(), "pick 1", "begin"));
+        Assert.Equal(1, PlayerPrefs.GetInt("level"));
+    }
+
+    [Fact]
+    public void MoveGoesIntoAFreeCellOnly()
+    {
+        Host host = new Host();
+        Play(host, "pick 1", "begin");
+        string moved = "关卡:横刀立马  步数:1\n1223\n1223\n4556\n4786\n.9.0";
+        Assert.Equal(moved, Play(host, "drag -3 -3 2 1"));
+        // down into the cell the 9 now takes, then off the board
+        Assert.Equal(moved, Play(host, "drag -1 -1 0 -2", "drag 3 -3 2 0"));
+    }
+
+    [Fact]
+    public void WinStopsTheMovesAndNextLaysOutTheNextLevel()
+    {
+        Host host = new Host();
+        string won = Play(host, "pick 0", "begin", "drag -1 -3 -2 0", "drag 1 -3 2 0", "drag -1 1 0 -2");
+        Assert.Contains("恭喜通关:\n<b>小试牛刀</b>\n您的步数为:3\n", won);
+        Assert.Equal(won, Play(host, "drag -3 -3 2 0"));
+        Assert.Equal(HengDaoLiMa, Play(host, "next"));
+    }
+
+    [Fact]
+    public void BackShowsTheMenuOnTheSavedLevel()
+    {
+        Host host = new Host();
+        Play(host, "pick 0", "begin", "next");
+        for (int frame = 0; frame < 60; frame++)
+            host.Frame();
+        Assert.Contains("loading", Play(host, "ai"));
+        Assert.Equal("横刀立马" + Levels, Play(host, "back"));
+    }
+
+    [Fact]
+    public void QuitEndsTheGame()
+    {
+        Play(new Host(), "quit");
+        Assert.True(Application.quitRequested);
+    }
+}
