@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -69,5 +71,31 @@ public class GameTests
     {
         Play(new Host(), "quit");
         Assert.True(Application.quitRequested);
+    }
+
+    static string[] AIGrid(string screen) => screen.Split('\n').Where(line => line.StartsWith("AI ")).Select(line => line.Substring(3)).ToArray();
+
+    [Fact]
+    public void AIShowsTheWayOutFromThePositionReached()
+    {
+        Host host = new Host();
+        Play(host, "pick 2", "begin", "drag -1 -1 0 -2");
+        for (int frame = 0; frame < 60; frame++)
+            host.Frame();
+        Play(host, "ai");
+        for (int wait = 0; wait < 3000 && host.game.UILoading.activeSelf; wait++)
+        {
+            Thread.Sleep(10);
+            host.Frame();
+        }
+        string[] start = { "PCCP", "HCCM", "HZZM", "Y.PG", "YP.G" };
+        Assert.Equal(start, AIGrid(Play(host, "step 1")));
+        string[] next = AIGrid(Play(host, "step -1"));
+        Assert.NotEqual(start, next);
+        Assert.Equal(start, AIGrid(Play(host, "step 1")));
+        string[] goal = AIGrid(Play(host, "step -1000"));
+        Assert.Equal("CC", goal[3].Substring(1, 2));
+        Assert.Equal("CC", goal[4].Substring(1, 2));
+        Assert.Equal(goal, AIGrid(Play(host, "step -1")));
     }
 }

@@ -26,4 +26,17 @@ public class SolverTests
         AssertRun(run, map);
         Assert.Equal(82, run.Count); // 81 moves, the shortest known
     }
+
+    [Fact]
+    public void ScanSolvesBingFenSanLuThroughSymmetricPositions()
+    {
+        string map = "72291223155348064  6";
+        AssertRun(new Huarongdao().Scan(map), map);
+    }
+
+    [Fact]
+    public void ScanGivesNullWithNoWayOut()
+    {
+        Assert.Null(new Huarongdao().Scan("13 7135542264226 089"));
+    }
 }

@@ -81,7 +81,7 @@ public class Huarongdao
             neibor[row * 4 + inRow] = mapBuilder[i];
         }
         //如果镜像相等
-        if (history.Contains(neibor.ToString())) 
+        if (neibor.ToString() != mapBuilder.ToString() && history.Contains(neibor.ToString())) 
         {
             return true; 
         }
