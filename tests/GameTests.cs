@@ -20,6 +20,16 @@ public class GameTests
         return host.Screen();
     }
 
+    // The AI button, once the rewarded ad has loaded 1 s after the start.
+    static string AskTheAI(Host host)
+    {
+        for (int frame = 0; frame < 60; frame++)
+            host.Frame();
+        return Play(host, "ai");
+    }
+
+    static string[] AIGrid(string screen) => screen.Split('\n').Where(line => line.StartsWith("AI ")).Select(line => line.Substring(3)).ToArray();
+
     [Fact]
     public void StartShowsTheLevelsOnTheSavedOne()
     {
@@ -60,9 +70,7 @@ public class GameTests
     {
         Host host = new Host();
         Play(host, "pick 0", "begin", "next");
-        for (int frame = 0; frame < 60; frame++)
-            host.Frame();
-        Assert.Contains("loading", Play(host, "ai"));
+        Assert.Contains("loading", AskTheAI(host));
         Assert.Equal("横刀立马" + Levels, Play(host, "back"));
     }
 
@@ -73,16 +81,12 @@ public class GameTests
         Assert.True(Application.quitRequested);
     }
 
-    static string[] AIGrid(string screen) => screen.Split('\n').Where(line => line.StartsWith("AI ")).Select(line => line.Substring(3)).ToArray();
-
     [Fact]
     public void AIShowsTheWayOutFromThePositionReached()
     {
         Host host = new Host();
         Play(host, "pick 2", "begin", "drag -1 -1 0 -2");
-        for (int frame = 0; frame < 60; frame++)
-            host.Frame();
-        Play(host, "ai");
+        AskTheAI(host);
         for (int wait = 0; wait < 3000 && host.game.UILoading.activeSelf; wait++)
         {
             Thread.Sleep(10);
