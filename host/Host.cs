@@ -153,11 +153,14 @@ public class Host
         }
         if (game.win.activeSelf)
             lines.Add(game.WinText.text);
-        if (game.AIPanel.activeSelf && game.UILoading.activeSelf)
-            lines.Add("loading");
-        else if (game.AIPanel.activeSelf)
-            for (int row = 0; row < 5; row++)
-                lines.Add("AI " + string.Concat(game.GridPraent.Skip(row * 4).Take(4).Select(Letter)));
+        if (game.AIPanel.activeSelf)
+        {
+            if (game.UILoading.activeSelf)
+                lines.Add("loading");
+            else
+                for (int row = 0; row < 5; row++)
+                    lines.Add("AI " + string.Concat(game.GridPraent.Skip(row * 4).Take(4).Select(Letter)));
+        }
         if (game.aaaaaa.text != "")
             lines.Add(game.aaaaaa.text);
         return string.Join("\n", lines);
