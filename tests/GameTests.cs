@@ -63,6 +63,8 @@ public class GameTests
         Assert.Contains("恭喜通关:\n<b>小试牛刀</b>\n您的步数为:3\n", won);
         Assert.Equal(won, Play(host, "drag -3 -3 2 0"));
         Assert.Equal(HengDaoLiMa, Play(host, "next"));
+        // after the last level, the first again
+        Assert.Equal("关卡:小试牛刀  步数:0\n1553\n1783\n4226\n4226\n.90.", Play(host, "next", "next"));
     }
 
     [Fact]

@@ -1204,7 +1204,7 @@ public class MoveController : MonoBehaviour
             Destroy(Items[i].gameObject);
         }
         Items.Clear();
-        CheckpointNow++;
+        CheckpointNow = (CheckpointNow + 1) % data.Count;
         changeScenes2(CheckpointNow);
         InitPoss();
         SetPointUsePiece();
