@@ -28,9 +28,9 @@ public class Huarongdao
             {
                 //移动后的索引
                 int toIndex = i + (int)dir;
-                int row = i % 4;
-                if ((dir == Direct.Left && row == 0)
-                    || (dir == Direct.Right && row == 3)
+                int col = i % 4;
+                if ((dir == Direct.Left && col == 0)
+                    || (dir == Direct.Right && col == 3)
                     || toIndex < 0 || toIndex >= 20) //这个就是超出边界
                     return;
                 if (mapBuilder[toIndex] != ' ') //位置有棋子不能移动
@@ -73,15 +73,15 @@ public class Huarongdao
         if (!history.Add(mapBuilder.ToString()))
             return true;
         //镜像,镜像以后
-        StringBuilder neibor = new StringBuilder(mapBuilder.ToString());
+        StringBuilder mirror = new StringBuilder(mapBuilder.ToString());
         for (int i = 0; i < 20; i++)
         {
             int inRow = 3 - (i % 4);//镜像以后在行中的位置.3-计算机的索引除以4的余数.例如:計算机的索引1,镜像以后就是3-1=2的位置
             int row = i / 4;//在行数
-            neibor[row * 4 + inRow] = mapBuilder[i];
+            mirror[row * 4 + inRow] = mapBuilder[i];
         }
         //如果镜像相等
-        if (neibor.ToString() != mapBuilder.ToString() && history.Contains(neibor.ToString())) 
+        if (mirror.ToString() != mapBuilder.ToString() && history.Contains(mirror.ToString())) 
         {
             return true; 
         }
@@ -90,23 +90,21 @@ public class Huarongdao
     /// <summary>
     /// 从终点沿父节点回溯，返回路径上的各个局面（从终点到起点）
     /// </summary>
-    public List<string> Print(int index)
+    public List<string> GetPath(int index)
     {
-        List<string> printList = new List<string>();
+        List<string> path = new List<string>();
         int tempIndex = index; //子节点
         for (int i = allNodes.Count - 1; i >= 0; i--) //循环路径
         {
             string temp = allNodes[i][tempIndex].map; //节点路径上的 map
             tempIndex = allNodes[i][tempIndex].parent; //让索引tempIndex:等于父级索引
-            printList.Add(temp);//printList加入temp:map
+            path.Add(temp);//path加入temp:map
         }
-        return printList;
+        return path;
     }
 
-    public List<string> Scan(string mapMessage)
+    public List<string> Scan(string map)
     {
-        string map = "1223422567896789    ";
-        map = mapMessage;
         List<Node> start = new List<Node>();//初始化路径
         start.Add(new Node(map, 0));
         for (List<Node> list = start; list.Count>0 ; list = nextList)//check 华容道，如果检查完了，里面的List.Count==0那么就跳出循环
@@ -119,7 +117,7 @@ public class Huarongdao
                 string map1 = list[index].map; //map节点list索引等于Index
                 if (map1[17] == '2' && map1[18] == '2')//终点
                 {
-                    return Print(index);
+                    return GetPath(index);
                 }
                 for (char ch = '0'; ch <= '9'; ch++)//依次移动所有物体
                 {
