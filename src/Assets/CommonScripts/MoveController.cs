@@ -32,7 +32,7 @@ public class MoveController : MonoBehaviour
     Vector3 mousepos;
     public GameObject win;
     public Text guaqia;
-    Transform cc;
+    Transform caocao;
     public Dropdown down;
     public GameObject BeginUI;
     int CheckpointNow;
@@ -97,15 +97,15 @@ public class MoveController : MonoBehaviour
         allPoints.Clear();
         int t = 0;
         int start_x = -3;
-        int true_x = 5;
+        int start_y = 5;
         while (t < 20)
         {
             if (start_x > 3)
             {
                 start_x = -3;
-                true_x = true_x - 2;
+                start_y = start_y - 2;
             }
-            allPoints.Add(new Vector2(start_x, true_x), false);
+            allPoints.Add(new Vector2(start_x, start_y), false);
             t++;
             start_x = start_x + 2;
         }
@@ -163,18 +163,18 @@ public class MoveController : MonoBehaviour
             }
             if (Input.GetMouseButtonUp(0) && NowItem != null)
             {
-                Vector3 xx = Input.mousePosition - mousepos;
+                Vector3 drag = Input.mousePosition - mousepos;
                 int xnumber = 0;
                 int ynumber = 0;
-                if (xx.x > 0)
+                if (drag.x > 0)
                     xnumber = 1;
                 else
                     xnumber = -1;
-                if (xx.y > 0)
+                if (drag.y > 0)
                     ynumber = 1;
                 else
                     ynumber = -1;
-                if (Mathf.Abs(xx.x) > Mathf.Abs(xx.y))
+                if (Mathf.Abs(drag.x) > Mathf.Abs(drag.y))
                 {
                     Vector2 p1 = (Vector2)(NowItem.position + new Vector3(2 * xnumber, 0, 0));
                     if (CheckPosx(NowItem.GetComponent<Item>().size, (Vector2)(NowItem.position), p1, xnumber))
@@ -198,7 +198,7 @@ public class MoveController : MonoBehaviour
                 }
                 NowItem = null;
                 //判断是否通关
-                if (cc.position.x == 0f && cc.position.y == -2f)
+                if (caocao.position.x == 0f && caocao.position.y == -2f)
                 {
                     WinText.text = "恭喜通关:\n<b>" + CheckpointNowName + "</b>" + "\n您的步数为:" + stepNums + "\n\n<color=red><b>曹孟德一笑而过</b></color>";
                     win.SetActive(true);
@@ -270,7 +270,7 @@ public class MoveController : MonoBehaviour
         }
         NowMap = s;
     }
-    bool CheckPosx(ItemType type, Vector2 pos, Vector2 toPos, float num)
+    bool CheckPosx(ItemType type, Vector2 pos, Vector2 toPos, float dir)
     {
         if (toPos.x > 3.1f || toPos.x < -3.1f || toPos.y > 5.1f || toPos.y < -3.1f)
             return false;
@@ -295,7 +295,7 @@ public class MoveController : MonoBehaviour
                 }
                 break;
             case ItemType.Horizontal:
-                if (num > 0)
+                if (dir > 0)
                 {
                     if (!allPoints[toPos + new Vector2(1, 0)])
                     {
@@ -315,7 +315,7 @@ public class MoveController : MonoBehaviour
                 }
                 break;
             case ItemType.Big:
-                if (num > 0)
+                if (dir > 0)
                 {
                     if (!allPoints[toPos + new Vector2(1, 1)] && !allPoints[toPos + new Vector2(1, -1)])
                     {
@@ -341,7 +341,7 @@ public class MoveController : MonoBehaviour
         }
         return false;
     }
-    bool CheckPosy(ItemType type, Vector2 pos, Vector2 toPos, float num)
+    bool CheckPosy(ItemType type, Vector2 pos, Vector2 toPos, float dir)
     {
         if (toPos.x > 3.1f || toPos.x < -3.1f || toPos.y > 5.1f || toPos.y < -3.1f)
             return false;
@@ -356,7 +356,7 @@ public class MoveController : MonoBehaviour
                 }
                 break;
             case ItemType.Vertical:
-                if (num > 0)
+                if (dir > 0)
                 {
                     if (!allPoints[toPos + new Vector2(0, 1)])
                     {
@@ -386,7 +386,7 @@ public class MoveController : MonoBehaviour
                 }
                 break;
             case ItemType.Big:
-                if (num > 0)
+                if (dir > 0)
                 {
 
                     if (!allPoints[toPos + new Vector2(1, 1)] && !allPoints[toPos + new Vector2(-1, 1)])
@@ -414,7 +414,7 @@ public class MoveController : MonoBehaviour
         }
         return false;
     }
-    void LoadScenes(string num)
+    void LoadScenes(string levelName)
     {
         for (int i = 0; i < Items.Count; i++)
         {
@@ -423,7 +423,7 @@ public class MoveController : MonoBehaviour
         Items.Clear();
         for (int i=0;i<data.Count;i++)
         {
-            if (data[i]["name"].ToString()==num)
+            if (data[i]["name"].ToString()==levelName)
             {
                 CheckpointNow = i;
                 changeScenes2(i);
@@ -441,7 +441,7 @@ public class MoveController : MonoBehaviour
         CheckpointNowName = data[num]["name"].ToString();
         guaqia.text = "关卡:" + CheckpointNowName;
         PlayerPrefs.SetInt("level", num);
-        int temptnum = 0;
+        int generalNum = 0;
         //根据关卡数加载信息
         for (int i = 0; i < data[num]["scene"].Count; i++)
         {
@@ -457,7 +457,7 @@ public class MoveController : MonoBehaviour
                     //曹操
                     actor = Instantiate(Resources.Load("caocao")) as GameObject;
                     actor.transform.position = new Vector3(x, y, 0);
-                    cc = actor.transform;
+                    caocao = actor.transform;
                     //截图部分内容
                     {
                         List<Sprite> _list = new List<Sprite>();
@@ -492,7 +492,7 @@ public class MoveController : MonoBehaviour
                     actor.GetComponent<Item>().type = img;
                     break;
                 case "2":
-                    switch(temptnum)
+                    switch(generalNum)
                     {
                         case 0:
                             //黄忠_v
@@ -625,10 +625,10 @@ public class MoveController : MonoBehaviour
                             actor.GetComponent<Item>().type = img;
                             break;
                     }
-                    temptnum++;
+                    generalNum++;
                     break;
                 case "3":
-                    switch(temptnum)
+                    switch(generalNum)
                     {
                         case 0:
                             //黄忠_h
@@ -761,7 +761,7 @@ public class MoveController : MonoBehaviour
                             actor.GetComponent<Item>().type = img;
                             break;
                     }
-                    temptnum++;
+                    generalNum++;
                     break;
                 case "4":
                     actor = Instantiate(Resources.Load("pawn")) as GameObject;
@@ -777,7 +777,7 @@ public class MoveController : MonoBehaviour
             Items.Add(actor.transform);
         }
     }
-    public int ContainsItem(string message, char item)
+    public int CountItem(string message, char item)
     {
         int count = 0;
         for (int i = 0; i < message.Length; i++)
@@ -800,7 +800,7 @@ public class MoveController : MonoBehaviour
         CheckpointNowName = data[num]["name"].ToString();
         guaqia.text = "关卡:" + CheckpointNowName;
         PlayerPrefs.SetInt("level", num);
-        int temptnum = 0;
+        int generalNum = 0;
         //根据地图信息加载信息
         HashSet<char> appeared = new HashSet<char>();
         for (int i = 0; i < NowMap.Length; ++i)
@@ -812,7 +812,7 @@ public class MoveController : MonoBehaviour
                 int x = 0;
                 int y = 0;
                 int type=0;
-                switch (ContainsItem(NowMap,ch))
+                switch (CountItem(NowMap,ch))
                 {
                     case 1:
                         x = i % 4;
@@ -863,7 +863,7 @@ public class MoveController : MonoBehaviour
                         //曹操
                         actor = Instantiate(Resources.Load("caocao")) as GameObject;
                         actor.transform.position = new Vector3(x, y, 0);
-                        cc = actor.transform;
+                        caocao = actor.transform;
                         //截图部分内容
                         {
                             List<Sprite> _list = new List<Sprite>();
@@ -898,7 +898,7 @@ public class MoveController : MonoBehaviour
                         actor.GetComponent<Item>().type = ch.ToString();
                         break;
                     case 2:
-                        switch (temptnum)
+                        switch (generalNum)
                         {
                             case 0:
                                 //黄忠_v
@@ -1041,10 +1041,10 @@ public class MoveController : MonoBehaviour
                                 actor.GetComponent<Item>().type = ch.ToString();
                                 break;
                         }
-                        temptnum++;
+                        generalNum++;
                         break;
                     case 3:
-                        switch (temptnum)
+                        switch (generalNum)
                         {
                             case 0:
                                 //黄忠_h
@@ -1177,7 +1177,7 @@ public class MoveController : MonoBehaviour
                                 actor.GetComponent<Item>().type = ch.ToString();
                                 break;
                         }
-                        temptnum++;
+                        generalNum++;
                         break;
                     case 4:
                         actor = Instantiate(Resources.Load("pawn")) as GameObject;
@@ -1275,17 +1275,17 @@ public class MoveController : MonoBehaviour
         for (int i = 0; i < temp.Length; i++)
         {
             char t = temp[i];
-            int aaa = 0;
+            int part = 0;
             string tempstr = t.ToString();
             switch (t)
             {
                 case '0':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1296,10 +1296,10 @@ public class MoveController : MonoBehaviour
                 case '1':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1310,10 +1310,10 @@ public class MoveController : MonoBehaviour
                 case '2':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1324,10 +1324,10 @@ public class MoveController : MonoBehaviour
                 case '3':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1338,10 +1338,10 @@ public class MoveController : MonoBehaviour
                 case '4':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1352,10 +1352,10 @@ public class MoveController : MonoBehaviour
                 case '5':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1366,10 +1366,10 @@ public class MoveController : MonoBehaviour
                 case '6':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1380,10 +1380,10 @@ public class MoveController : MonoBehaviour
                 case '7':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1394,10 +1394,10 @@ public class MoveController : MonoBehaviour
                 case '8':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
@@ -1408,10 +1408,10 @@ public class MoveController : MonoBehaviour
                 case '9':
                     if (allnum.ContainsKey(tempstr))
                     {
-                        aaa = allnum[tempstr];
-                        aaa++;
-                        allnum[tempstr] = aaa;
-                        GridPraent[i].sprite = imgs[tempstr][aaa];
+                        part = allnum[tempstr];
+                        part++;
+                        allnum[tempstr] = part;
+                        GridPraent[i].sprite = imgs[tempstr][part];
                     }
                     else
                     {
