@@ -7,10 +7,6 @@ using LitJson;
 
 public class MoveController : MonoBehaviour
 {
-    public MoveController()
-    {
-    
-    }
     public static MoveController instance=null;
     bool isController = false;
     bool IsAi = false;
@@ -176,8 +172,8 @@ public class MoveController : MonoBehaviour
                     ynumber = -1;
                 if (Mathf.Abs(drag.x) > Mathf.Abs(drag.y))
                 {
-                    Vector2 p1 = (Vector2)(NowItem.position + new Vector3(2 * xnumber, 0, 0));
-                    if (CheckPosx(NowItem.GetComponent<Item>().size, (Vector2)(NowItem.position), p1, xnumber))
+                    Vector2 p1 = NowItem.position + new Vector3(2 * xnumber, 0, 0);
+                    if (CheckPosx(NowItem.GetComponent<Item>().size, NowItem.position, p1, xnumber))
                     {
                         NowItem.position = p1;
                         audios.PlayOneShot(pop);
@@ -187,8 +183,8 @@ public class MoveController : MonoBehaviour
                 }
                 else
                 {
-                    Vector2 p1 = (Vector2)(NowItem.position + new Vector3(0, 2 * ynumber, 0));
-                    if (CheckPosy(NowItem.GetComponent<Item>().size, (Vector2)(NowItem.position), p1, ynumber))
+                    Vector2 p1 = NowItem.position + new Vector3(0, 2 * ynumber, 0);
+                    if (CheckPosy(NowItem.GetComponent<Item>().size, NowItem.position, p1, ynumber))
                     {
                         NowItem.position = p1;
                         audios.PlayOneShot(pop);
